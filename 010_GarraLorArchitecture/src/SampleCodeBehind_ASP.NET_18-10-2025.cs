@@ -5,6 +5,7 @@ namespace GarraLor.Architecture
 {
    public partial class SamplePage : System.Web.UI.Page
    {
+      private ArrayList _values;
       /// <summary>
       /// Fills four fixed values per page instance, since Web Forms creates a new page object per
       /// request.
