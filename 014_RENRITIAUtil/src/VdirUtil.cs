@@ -12,9 +12,9 @@ namespace RENRITIA.Util
         {
             string asmLoc = System.Reflection.Assembly.GetExecutingAssembly().
                 Location;
-            // Drops the file name after the last backslash, so a location like C:\app\tool.exe
-            // gives C:\app.
-            int pos = asmLoc.LastIndexOf ("\\");
+            // Drops the file name after the last directory separator, so a location like
+            // C:\app\tool.exe gives C:\app, and /app/tool.exe under Mono gives /app.
+            int pos = asmLoc.LastIndexOf (Path.DirectorySeparatorChar);
             asmLoc = asmLoc.Substring (0, pos);
             return asmLoc;
         }
@@ -23,8 +23,8 @@ namespace RENRITIA.Util
         {
             string sysDir = System.Environment.SystemDirectory;
             // Removes the last folder of the system directory, so C:\Windows\System32 becomes
-            // C:\Windows before the framework path is appended.
-            int pos = sysDir.LastIndexOf ("\\");
+            // C:\Windows before the framework path is appended; the empty one under Mono stays empty.
+            int pos = Math.Max (sysDir.LastIndexOf ("\\"), 0);
             sysDir = sysDir.Substring (0, pos);
             sysDir += "\\Microsoft.NET\\Framework\\v1.0.3705\\aspnet_isapi.dll";
             return sysDir;
