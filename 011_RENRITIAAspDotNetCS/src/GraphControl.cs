@@ -3,6 +3,7 @@ using System.Collections;
 using System.Web.UI;
 
 namespace RENRITIA.AspDotNet.CS {
+  [System.ComponentModel.Designer(typeof(Design.GraphDesigner))]
   public class GraphControl : Control {
 
     /// <summary>
