@@ -22,6 +22,7 @@ public class Site : IDisposable
         {
             try { new WebClient().DownloadString(Url + "SamplePage.aspx"); return; }
             catch (WebException) when (tries < 60) { Thread.Sleep(1000); }
+            catch { Dispose(); throw; }
         }
     }
 
