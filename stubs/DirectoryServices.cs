@@ -69,23 +69,25 @@ namespace System.DirectoryServices
             this.path = path;
         }
 
-        /// <summary>The child entry of that name and, where one is given, that class.</summary>
-        internal XmlElement Child(string name, string schemaClassName)
+        /// <summary>The child entry of that name and, where one is given, that class, or null.</summary>
+        XmlElement Named(string name, string schemaClassName)
         {
             foreach (XmlElement child in parent.Element.SelectNodes("entry"))
                 if (child.GetAttribute("name") == name && (schemaClassName == null || child.GetAttribute("class") == schemaClassName))
                     return child;
-            throw new COMException("The system cannot find the path specified.", unchecked((int)0x80070003));
+            return null;
         }
+
+        internal XmlElement Child(string name, string schemaClassName) =>
+            Named(name, schemaClassName) ?? throw new COMException("The system cannot find the path specified.", unchecked((int)0x80070003));
 
         public DirectoryEntry Find(string name, string schemaClassName) =>
             new DirectoryEntry(Child(name, schemaClassName), path + "/" + name);
 
         public DirectoryEntry Add(string name, string schemaClassName)
         {
-            foreach (XmlElement child in parent.Element.SelectNodes("entry"))
-                if (child.GetAttribute("name") == name)
-                    throw new COMException("Cannot create a file when that file already exists.", unchecked((int)0x800700B7));
+            if (Named(name, null) != null)
+                throw new COMException("Cannot create a file when that file already exists.", unchecked((int)0x800700B7));
             XmlElement entry = parent.Element.OwnerDocument.CreateElement("entry");
             entry.SetAttribute("name", name);
             entry.SetAttribute("class", schemaClassName);
