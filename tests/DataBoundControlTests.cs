@@ -6,9 +6,11 @@ using Xunit;
 
 public class DataBoundControlTests
 {
-    static string Bind(object dataSource, string valueField = null)
+    static string Bind(object dataSource, string valueField = null) =>
+        BindAndRender(new DataBoundControl { DataSource = dataSource, DataValueField = valueField });
+
+    static string BindAndRender(DataBoundControl control)
     {
-        var control = new DataBoundControl { DataSource = dataSource, DataValueField = valueField };
         control.DataBind();
         var output = new StringWriter();
         control.RenderControl(new HtmlTextWriter(output));
@@ -36,5 +38,13 @@ public class DataBoundControlTests
     {
         Assert.Equal("<ul><li>a</li><li>b</li></ul>", Bind(new[] { "a", "b" }));
         Assert.Equal("<ul></ul>", Bind(null));
+    }
+
+    [Fact]
+    public void BindingAgainListsEachItemOnce()
+    {
+        var control = new DataBoundControl { DataSource = new[] { "a", "b" } };
+        control.DataBind();
+        Assert.Equal("<ul><li>a</li><li>b</li></ul>", BindAndRender(control));
     }
 }

@@ -65,6 +65,8 @@ namespace GarraLor.CustomControls {
             if (DataSource != null) { 
                 IEnumerable resolvedDataSource = GetResolvedDataSource(_dataSource);
                 IEnumerator enumerator = resolvedDataSource.GetEnumerator();
+                // Binding again, or after view state restored the list, starts the list afresh.
+                _cachedData.Clear();
                 while (enumerator.MoveNext()) { 
                     // Each item adds one entry in source order, and Render writes one li per
                     // entry.
