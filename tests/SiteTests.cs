@@ -89,4 +89,23 @@ public class SiteTests : IClassFixture<Site>
         byte[] reply = new WebClient().UploadValues(Site.Url + "Example.aspx", form);
         AssertControlsRendered(Encoding.UTF8.GetString(reply));
     }
+
+    [Fact]
+    public void TicTacToeMarksAnUntouchedCellOnTheFirstClickAndClearsItOnTheNext()
+    {
+        string page = new WebClient().DownloadString(Site.Url + "Example.aspx");
+        string script = Regex.Match(page, "<script language=javascript>(.*?)</script>", RegexOptions.Singleline).Groups[1].Value;
+        string cell = Regex.Match(page, "<span onclick=\"OnClickCell\\(this\\)\" style=\"cursor:hand\">\\s*(.*?)</span>").Groups[1].Value;
+        // node runs the page's own script on a cell whose innerText is what a browser reads from the rendered span.
+        var node = new ProcessStartInfo("node") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true };
+        node.EnvironmentVariables["CELL"] = WebUtility.HtmlDecode(cell);
+        using (Process process = Process.Start(node))
+        {
+            process.StandardInput.Write(script + "var cell = { innerText: process.env.CELL }, seen = [];" +
+                "for (var i = 0; i < 3; i++) { OnClickCell(cell); seen.push(cell.innerText.trim() || 'empty'); }" +
+                "console.log(seen.join());");
+            process.StandardInput.Close();
+            Assert.Equal("X,empty,O", process.StandardOutput.ReadToEnd().Trim());
+        }
+    }
 }

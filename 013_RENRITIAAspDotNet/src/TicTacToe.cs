@@ -51,7 +51,7 @@ namespace RENRITIA.AspDotNet
 									"var g_bXWentLast = false;\n"+
 									"function OnClickCell(cell)\n"+
 									"{\n"+
-										"if (cell.innerText == \" \")\n"+
+										"if (cell.innerText == \"\\u00a0\")\n"+
 										"{\n"+
 											 "if (g_bXWentLast)\n"+
 												"cell.innerText = \"O\";\n"+
@@ -60,7 +60,7 @@ namespace RENRITIA.AspDotNet
 											 "g_bXWentLast = !g_bXWentLast;\n"+
 										"}\n"+
 										"else \n"+
-										"cell.innerText = \" \";\n"+
+										"cell.innerText = \"\\u00a0\";\n"+
 									"}\n"+
 								  "</script>";
 			// Registering under the fixed key "CellCode" means the block is emitted once per page
@@ -90,7 +90,7 @@ namespace RENRITIA.AspDotNet
 					//call a javascipt function when the cell is clicked
 					output.WriteLine("<span onclick=\"OnClickCell(this)\" style=\"cursor:hand\">");
 					// Each cell starts as a non-breaking space, which the script's innerText test
-					// against " " treats as empty, so the first click places X.
+					// treats as empty, so the first click places X; clearing a cell puts it back.
 					output.WriteLine("&nbsp;</span></font></td>");
 				}
 
