@@ -10,9 +10,6 @@ namespace RENRITIA.AspDotNet
     // Define the Toolbox Icon for the custom control
 	[System.Drawing.ToolboxBitmap("IDB_BITMAP1"),
 	ToolboxData("<{0}:TicTacToe runat=server></{0}:TicTacToe>")]	
-	// Satisfy requirement (#7) for control tag properties/attributes and event handlers
-	// to be exposed: Assigning Tag Properties
-		//#1 Expose Tag Properties/Attributes
 		public class TicTacToe : Control{
 		/// <summary>
 		/// Defaults give a white board with black text and grid lines. ForegroundColor is never
@@ -42,7 +39,7 @@ namespace RENRITIA.AspDotNet
 			set { m_LineColor = value; }
 		}
 
-		//Satsify Requirement #3: Register client script blocks in the OnInit method
+		//Register client script blocks in the OnInit method
 		protected override void OnInit(EventArgs e)
 		{
 			// The script keeps one global turn flag for the whole page, so several boards on a
@@ -68,7 +65,7 @@ namespace RENRITIA.AspDotNet
 			Page.RegisterClientScriptBlock("CellCode",changeCellCode);
 		}
 	 
-		//Satisfy requirement #2: Render the control using Code
+		//Render the control using Code
 		protected override void Render(HtmlTextWriter output)
 		{
 			// Color values are written into the markup unescaped, so they must be valid HTML color
