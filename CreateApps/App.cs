@@ -13,7 +13,7 @@ class App
 
         // Adds the .src script map so the samples' source files are served through the ASP.NET
         // handler.
-        VdirUtil.CreateScriptMapEntry("EssentialAsp.Net" + "-" + "CS",
+        VdirUtil.CreateScriptMapEntry("EssentialAsp.Net-CS",
                                       ".src", VdirUtil.GetAspnetIsapiPath(), false);
     }
 }
