@@ -49,10 +49,10 @@ namespace MyControls
 
     public class DogConverter : ExpandableObjectConverter
     {
-        public override bool CanConvertFrom(ITypeDescriptorContext context, Type destType)
+        public override bool CanConvertFrom(ITypeDescriptorContext context, Type sourceType)
         {
-            if (destType == typeof(string)) return true;
-            return base.CanConvertFrom(context, destType);
+            if (sourceType == typeof(string)) return true;
+            return base.CanConvertFrom(context, sourceType);
         }
 
         public override bool CanConvertTo(ITypeDescriptorContext context, Type destType)
